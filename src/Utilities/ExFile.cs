@@ -22,7 +22,7 @@ namespace Utilities
         {
             String data = String.Empty;
             try {
-                using (FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)) {
+                using (FileStream fs = new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite)) {
                     // The byte-range lock covers only the length at open time; on an empty file
                     // the range is zero bytes.
                     fs.Lock(0, fs.Length);
@@ -51,7 +51,7 @@ namespace Utilities
         {
             var array = new ArrayList();
             try {
-                using (FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)) {
+                using (FileStream fs = new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite)) {
                     fs.Lock(0, fs.Length);
                     using (TextReader tr = new StreamReader(fs, encoding)) {
                         String line =  String.Empty;;
@@ -74,7 +74,7 @@ namespace Utilities
         {
             var contents = new String[] { };
             try {
-                using (FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)) {
+                using (FileStream fs = new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite)) {
                     fs.Lock(0, fs.Length);
                     using (TextReader tr = new StreamReader(fs, encoding)) {
                         String line = String.Empty;

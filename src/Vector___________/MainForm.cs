@@ -59,6 +59,7 @@ namespace Vector人気順位グラフ化アプリ
 
                 //データグリッドビュー
                 dataGridView1.AutoGenerateColumns = false;
+                bindingSource.DataSource = typeof(ConfigData);
                 dataGridView1.DataSource = bindingSource;
                 dataGridView1.DataError += new DataGridViewDataErrorEventHandler(DataGridView_DataError);
                 bindingSource.DataError += new BindingManagerDataErrorEventHandler(BindingSource_DataError);

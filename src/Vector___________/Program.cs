@@ -106,6 +106,8 @@ namespace Vector人気順位グラフ化アプリ
                 if (String.IsNullOrEmpty(Path.GetDirectoryName(file))) {
                     file = Path.Combine(Application.StartupPath, file);
                 }
+                AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
+                Application.ThreadException += Application_ThreadException;
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
                 Application.Run(new MainForm(file, update));
