@@ -59,10 +59,14 @@ namespace Vector人気順位グラフ化アプリ
 
                 //データグリッドビュー
                 dataGridView1.AutoGenerateColumns = false;
+                // The header click handler sorts the list itself; Mono's automatic sort would reset the glyph it reads.
+                foreach(DataGridViewColumn column in dataGridView1.Columns)column.SortMode = DataGridViewColumnSortMode.Programmatic;
                 bindingSource.DataSource = typeof(ConfigData);
                 dataGridView1.DataSource = bindingSource;
                 dataGridView1.DataError += new DataGridViewDataErrorEventHandler(DataGridView_DataError);
                 bindingSource.DataError += new BindingManagerDataErrorEventHandler(BindingSource_DataError);
+                // Mono never raises RowValidating, so leaving a row runs the same row check.
+                dataGridView1.RowLeave += (s, ev) => dataGridView1_RowValidating(s, new DataGridViewCellCancelEventArgs(ev.ColumnIndex, ev.RowIndex));
 
                 //設定
                 Program.Setting = SettingClass.Load();
@@ -373,8 +377,11 @@ namespace Vector人気順位グラフ化アプリ
         private void ReadFile (string file)
         {
             // A missing file or an empty name gives an empty list, which is how New starts a blank
-            // list; the grid is bound to the new list.
+            // list; the grid is bound to the new list. The grid is unbound meanwhile: under Mono an
+            // empty list replacing a shown one otherwise throws "list position".
+            dataGridView1.DataSource = null;
             bindingSource.DataSource = (configList = (!File.Exists(file)) ? new List<ConfigData>() : ConfigData.ReadFile(file) );
+            dataGridView1.DataSource = bindingSource;
             SetStatusLabel(file);
         }
         private void WriteFile (string file)
@@ -389,6 +396,8 @@ namespace Vector人気順位グラフ化アプリ
         }
         private void SetStatusLabel (string file,bool edit)
         {
+            // The fetch worker sets editFlag too; the label is changed on the UI thread only.
+            if(InvokeRequired){Invoke(new Action<string,bool>(SetStatusLabel),file,edit);return;}
             // Shows only the file name plus "*" when edited; the tooltip carries the full path.
             toolStripStatusLabel1.Text = string.Format("ファイル：{0}{1}",Path.GetFileName(file),edit ? "*" : "");
             toolStripStatusLabel1.ToolTipText = string.Format("ファイル：{0}",file);
