@@ -61,7 +61,6 @@ namespace Vector人気順位グラフ化アプリ
                 dataGridView1.AutoGenerateColumns = false;
                 // The header click handler sorts the list itself; Mono's automatic sort would reset the glyph it reads.
                 foreach(DataGridViewColumn column in dataGridView1.Columns)column.SortMode = DataGridViewColumnSortMode.Programmatic;
-                bindingSource.DataSource = typeof(ConfigData);
                 dataGridView1.DataSource = bindingSource;
                 dataGridView1.DataError += new DataGridViewDataErrorEventHandler(DataGridView_DataError);
                 bindingSource.DataError += new BindingManagerDataErrorEventHandler(BindingSource_DataError);
@@ -377,8 +376,9 @@ namespace Vector人気順位グラフ化アプリ
         private void ReadFile (string file)
         {
             // A missing file or an empty name gives an empty list, which is how New starts a blank
-            // list; the grid is bound to the new list. The grid is unbound meanwhile: under Mono an
-            // empty list replacing a shown one otherwise throws "list position".
+            // list; the grid is bound to the new list. The grid is bound again after the list is set:
+            // under Mono its columns bind only to a list that is already there, and an empty list
+            // replacing a shown one otherwise throws "list position".
             dataGridView1.DataSource = null;
             bindingSource.DataSource = (configList = (!File.Exists(file)) ? new List<ConfigData>() : ConfigData.ReadFile(file) );
             dataGridView1.DataSource = bindingSource;
