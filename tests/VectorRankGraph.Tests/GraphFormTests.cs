@@ -51,6 +51,7 @@ namespace VectorRankGraph.Tests
             Assert.True(plots[1].Y < plots[2].Y && plots[2].Y < plots[0].Y);
             Assert.Equal("Ranking: 30/120", Ui.Run(() => Ui.Get<DataClass>(graph, "data").GetTitle()));
             Assert.Equal("Zeta", Ui.Run(() => graph.Text));
+            Assert.True(Ui.Run(() => graph.Equals(new GraphForm(new ConfigData(new FileInfo(Path.Combine(dir, "Zeta.csv")))))));
 
             Ui.Call(graph, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, plots[1].X + 2, plots[1].Y - 2, 0));
             Control tip = Ui.Get<Control>(Ui.Get<ToolTip>(graph, "toolTip1"), "tooltip_window");

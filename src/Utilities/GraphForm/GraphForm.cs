@@ -98,8 +98,8 @@ namespace Utilities.GraphForm {
 				}
 				// X follows the date from the first point to the last, Y the value 0 to 1000 from
 				// the bottom up.
-				DateTime first = ( (PlotClass) data.PlotList[0] ).Date;
-				DateTime last = ( (PlotClass) data.PlotList[data.PlotList.Count - 1] ).Date;
+				DateTime first = data.GetDateTime( 0 );
+				DateTime last = data.GetDateTime();
 				long span = ( last - first ).Ticks;
 				Point[] points = new Point[data.PlotList.Count];
 				for ( int i = 0; i < data.PlotList.Count; i++ ) {
