@@ -264,7 +264,7 @@ namespace VectorRankGraph.Tests
             Assert.Equal(new[] { "Alpha Viewer", "Alpha_Viewer.csv", StubSite.Util }, Ui.Rows(form)[1].Take(3).ToArray());
 
             string csv = Path.Combine(dir, "History.csv");
-            Ui.WriteHistory(csv);
+            File.WriteAllText(csv, "");
             Drop(form, new DataObject(DataFormats.FileDrop, new[] { csv }));
             Ui.WaitFor(() => Graphs().Length == 1);
             Assert.Equal("History", Graphs()[0].Text);

@@ -84,11 +84,6 @@ namespace VectorRankGraph.Tests
             throw new MissingMemberException(name);
         }
 
-        public static void Set(object target, string name, object value)
-        {
-            target.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-        }
-
         public static void Click(Form form, string item) { Run(() => Get<ToolStripItem>(form, item).PerformClick()); }
 
         /// <summary>Calls a non-public method, such as a control's OnKeyDown, on the UI thread.</summary>
@@ -142,11 +137,6 @@ namespace VectorRankGraph.Tests
             string file = Path.Combine(dir, "Config.txt");
             File.WriteAllLines(file, lines, Sjis);
             return file;
-        }
-
-        public static void WriteHistory(string file, params string[] lines)
-        {
-            File.WriteAllText(file, string.Concat(lines.Select(l => l + Environment.NewLine)), Sjis);
         }
     }
 
