@@ -1262,7 +1262,7 @@ namespace Vector人気順位グラフ化アプリ
                 // Each removal raises RowsRemoved, which marks the list as edited.
                 foreach(DataGridViewRow row in dataGridView1.SelectedRows)
                 {
-                    dataGridView1.Rows.Remove(row);
+                    bindingSource.Remove(row.DataBoundItem);
                 }
             }
             catch(Exception ex)

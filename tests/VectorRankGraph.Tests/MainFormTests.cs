@@ -248,6 +248,10 @@ namespace VectorRankGraph.Tests
             Ui.Click(form, "削除するToolStripMenuItem");
             Assert.Equal(new[] { "将棋" }, Ui.Rows(form).Select(r => r[0]));
             Assert.EndsWith("*", Status(form));
+            // The entry leaves the list itself: the saved file and the rows bound again after the save hold only the other.
+            Ui.Click(form, "上書き保存ToolStripMenuItem");
+            Assert.Contains("\"将棋\", \"Shogi.csv\"", Assert.Single(File.ReadAllLines(Path.Combine(dir, "Config.txt"), Ui.Sjis)));
+            Assert.Equal(new[] { "将棋" }, Ui.Rows(form).Select(r => r[0]));
         }
 
         [Fact]
