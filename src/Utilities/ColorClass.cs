@@ -51,7 +51,7 @@ namespace Utilities
         /// </summary>
         public static void SetColor(Color color)
         {
-            if (! list.Contains(color)) list.Add(color);
+            if (! list.Contains(color = Color.FromArgb(color.ToArgb()))) list.Add(color);
         }
     }
 }

@@ -100,7 +100,7 @@ namespace Utilities
                     // The low word of WParam holds the key-state flags and is kept; the high word
                     // holds the signed wheel delta.
                     long lw = (long)m.WParam & 65535L;
-                    long hw = (long)m.WParam >> 16;
+                    long hw = (short)((long)m.WParam >> 16);
 
                     // The delta is clamped to exactly one notch (120) in its direction, so a fast
                     // spin such as 360 moves the selection by one item, not three.
@@ -124,6 +124,7 @@ namespace Utilities
         {
             if (disposing && components != null)
             { components.Dispose(); }
+            if (disposing) _Timer.Dispose();
             base.Dispose(disposing);
         }
 

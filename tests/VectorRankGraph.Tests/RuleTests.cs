@@ -70,6 +70,8 @@ namespace VectorRankGraph.Tests
             Assert.Equal(new[] { "将棋, 道場", "Alpha" }, read.Select(c => c.Keyword));
             Assert.Equal(entry.GetTextLine(), read[0].GetTextLine());
             Assert.Equal(dir, read[0].FileDir);
+            // Once read, the list file is closed again.
+            using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
         }
 
         [Fact]
@@ -119,6 +121,8 @@ namespace VectorRankGraph.Tests
                 data.Rank = rank;
                 data.AppendFile(date = date.AddDays(1), false);
             }
+            // A line whose total can't be read has no place in the history.
+            File.AppendAllText(data.FilePath, string.Format("{0:G}, 3, \r\n", date.AddHours(1)), Ui.Sjis);
 
             var line = new RankingClass(new RankingClass(data, date).GetTextLine().TrimEnd());
             Assert.Equal(date, line.Date);
@@ -131,6 +135,8 @@ namespace VectorRankGraph.Tests
             Assert.Equal(8, data.GetBestRanking());
             data.Rank = 5;
             Assert.Equal(5, data.GetBestRanking());
+            data.Rank = -1;
+            Assert.Equal(8, data.GetBestRanking());
             Assert.Equal(12, data.LastRanking.Rank);
         }
 
@@ -138,7 +144,7 @@ namespace VectorRankGraph.Tests
         public void TitleListGivesTheRankOnALaterPageAndMinusOneWhenNoTitleMatches()
         {
             Assert.NotNull(StubSite.Proxy);
-            ConfigData zeta = Entry("Zeta", 100, 120, 0), missing = Entry("Omega Viewer", 5, 120, 0);
+            ConfigData zeta = Entry("Zeta", 100, 120, 0), missing = Entry("Omega Viewer", 5, 120, 0), memo = Entry("Memo+ (x64)", 0, 0);
             List<string> titles = zeta.GetTitleList(Worker(), null);
 
             Assert.Equal(120, titles.Count);
@@ -153,6 +159,9 @@ namespace VectorRankGraph.Tests
             Assert.Same(zeta.TitleList, missing.TitleList);
             Assert.Equal(-1, missing.Rank);
             Assert.Equal(5, missing.Init);
+            // A keyword is plain text, whatever characters the title holds.
+            memo.GetTitleList(Worker(), new List<ConfigData> { zeta });
+            Assert.Equal(50, memo.Rank);
         }
 
         [Fact]

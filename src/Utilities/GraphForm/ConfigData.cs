@@ -385,8 +385,8 @@ namespace Utilities.GraphForm {
 			RankingClass best = BestRanking;
 			if ( best != null ) {
 				// The current rank may be better than anything recorded yet, because the history
-				// is appended only afterwards.
-				if ( this.Rank >= best.Rank ) {
+				// is appended only afterwards; -1 (not found) and 0 (not fetched) are no rank.
+				if ( this.Rank <= 0 || this.Rank >= best.Rank ) {
 					return best.Rank;
 				} else {
 					return this.Rank;
@@ -407,22 +407,23 @@ namespace Utilities.GraphForm {
 		public static ConfigData Empty = new ConfigData();
 
 		public static List<ConfigData> ReadFile(string file ) {
-			TextFieldParser parser = new TextFieldParser( file, enc );
-			parser.TextFieldType = FieldType.Delimited;
-			parser.SetDelimiters( new string[] { "," } );
+			using ( TextFieldParser parser = new TextFieldParser( file, enc ) ) {
+				parser.TextFieldType = FieldType.Delimited;
+				parser.SetDelimiters( new string[] { "," } );
 
-			List<ConfigData> list = new List<ConfigData>();
-			string dir = Path.GetDirectoryName( file );
-			while ( !parser.EndOfData ) {
-				ConfigData data = new ConfigData( parser.ReadFields(), dir );
-				// Rows matching Empty on Url, Keyword and FileName are dropped, which covers blank
-				// lines.
-				if ( data.CompareTo( ConfigData.Empty ) != 0 ) {
-					list.Add( data );
+				List<ConfigData> list = new List<ConfigData>();
+				string dir = Path.GetDirectoryName( file );
+				while ( !parser.EndOfData ) {
+					ConfigData data = new ConfigData( parser.ReadFields(), dir );
+					// Rows matching Empty on Url, Keyword and FileName are dropped, which covers blank
+					// lines.
+					if ( data.CompareTo( ConfigData.Empty ) != 0 ) {
+						list.Add( data );
+					}
 				}
+				list.Sort();
+				return list;
 			}
-			list.Sort();
-			return list;
 		}
 
 		public static void WriteFile( List<ConfigData> list, string file ) {
@@ -464,8 +465,8 @@ namespace Utilities.GraphForm {
 
 			int index = 1;
 			foreach ( string title in this.TitleList ) {
-				// Keyword is used as a regular expression, and the first matching title wins.
-				if ( !string.IsNullOrEmpty( this.Keyword ) && Regex.Match( title, this.Keyword ).Success ) {
+				// Keyword is matched as plain text within the title, and the first matching title wins.
+				if ( !string.IsNullOrEmpty( this.Keyword ) && title.Contains( this.Keyword ) ) {
 					this.Total = this.TitleList.Count;
 					this.Rank = index;
 					return this.TitleList;

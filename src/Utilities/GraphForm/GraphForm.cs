@@ -69,10 +69,7 @@ namespace Utilities.GraphForm {
 				newData.Color = data.Color;
 			}
 			for ( int i = 0; i < newData.DataList.Count; i++ ) {
-				// A row written before any fetch has no total, so it has no height to draw.
-				if ( ( (RankingClass) newData.DataList[i] ).Total > 0 ) {
-					newData.PlotList.Add( newData.GetPlotClass( i ) );
-				}
+				newData.PlotList.Add( newData.GetPlotClass( i ) );
 			}
 			data = newData;
 			hitPlot = null;

@@ -104,7 +104,7 @@ namespace Utilities.GraphForm {
 				//改行してStringの型に戻して
 				foreach ( string line in text.Split( new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries ) ) {
 					RankingClass ranking = new RankingClass( line );
-					if ( ranking.Rank != -1 && ranking.Total != -1 ) {
+					if ( ranking.Rank != -1 && ranking.Total > 0 ) {
 						list.Add( ranking );
 					}
 				}
