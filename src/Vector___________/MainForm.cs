@@ -48,6 +48,7 @@ namespace Vector人気順位グラフ化アプリ
         private bool loadFlag,autoFlag,_editFlag;
         private List<GraphForm> formList = new List<GraphForm>();
         private List<ConfigData> configList = new List<ConfigData>();
+        private Font boldFont;
         private BindingSource bindingSource = new BindingSource();
 
         //-------------------------------------------------------------プライベート-----------------------------------------------------------//
@@ -224,6 +225,7 @@ namespace Vector人気順位グラフ化アプリ
                                 // ends the whole drop, including files still left in it.
                                 if(MessageBox.Show(this,string.Format("「{0}」を読み込みますか？",file),this.Text.PadLeft(Program.MsgPad),MessageBoxButtons.YesNo,MessageBoxIcon.Question) != DialogResult.Yes)return;
                                 if(editFlag && MessageBox.Show(this,"編集を破棄しても宜しいですか？",this.Text.PadRight(Program.MsgPad),MessageBoxButtons.YesNo,MessageBoxIcon.Warning) != DialogResult.Yes)return;
+                                全て閉じるToolStripMenuItem_Click(sender,e);
                                 ReadFile(fileName = file);
                                 editFlag = false;
                             }
@@ -440,8 +442,9 @@ namespace Vector人気順位グラフ化アプリ
                     if(data.CompareTo(ConfigData.Empty) != 0)
                     {
                         data.AppendFile(DateTime.Now,false);
-                        bindingSource.ResetItem(index++);
+                        bindingSource.ResetItem(index);
                     }
+                    index++;
                 }
             }
             catch(Exception ex)
@@ -501,10 +504,10 @@ namespace Vector人気順位グラフ化アプリ
                     origin.Offset(30,30);
                     // Cascade step of 30 px. When the next window would run past the right edge,
                     // the cascade starts again at the top-left offset.
-                    if(origin.X + size.Width > width){origin.X = left + 30;origin.Y = top + 30;}
+                    if(origin.X + size.Width > left + width){origin.X = left + 30;origin.Y = top + 30;}
                     // When a window would run past the bottom, the cascade moves 30 px to the
                     // right and starts again from the top.
-                    if(origin.Y + size.Height > height){origin.X += 30;origin.Y = top + 30;}
+                    if(origin.Y + size.Height > top + height){origin.X += 30;origin.Y = top + 30;}
                     s.SetActivate(size,origin);
                 }
             }
@@ -648,7 +651,7 @@ namespace Vector人気順位グラフ化アプリ
                 text = text.Replace(",","");
                 text = text.Trim();
                 int value;
-                int.TryParse(text,out value);
+                if(!int.TryParse(text,out value))value = -1;
                 // The assignment inside the test sets AutoClose. It is true only for a non-empty
                 // number from 0 to 9999; the seconds value is changed only when that holds.
                 if(Program.Setting.Auto.AutoClose = (!string.IsNullOrEmpty(text) && value >= 0 && value < 10000))
@@ -999,7 +1002,7 @@ namespace Vector人気順位グラフ化アプリ
                         e.CellStyle.ForeColor = (i <= 0) ? Color.Crimson :
                                                 (data!=null && data.Rank > 0 && data.Rank == data.Best) ? Color.SlateBlue :
                                                                         Color.Black;
-                       e.CellStyle.Font = (i!=1)?dataGridView1.Font : new Font(dataGridView1.Font,FontStyle.Bold);
+                       e.CellStyle.Font = (i!=1)?dataGridView1.Font : (boldFont = boldFont ?? new Font(dataGridView1.Font,FontStyle.Bold));
                     }
                 }
             }

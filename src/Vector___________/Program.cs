@@ -209,7 +209,7 @@ namespace Vector人気順位グラフ化アプリ
             try {
                 // The "Creating Process Id" counter is looked up by process name, so with several
                 // running copies of this program the instance it reads can be ambiguous.
-                var ppc = new PerformanceCounter("Process", "Creating Process Id", Program.Title);
+                using (var ppc = new PerformanceCounter("Process", "Creating Process Id", Program.Title))
                 // Output is written only when the parent process is named "cmd"; any other parent,
                 // or any error in the lookup, returns false so the caller falls back to a message
                 // box.
