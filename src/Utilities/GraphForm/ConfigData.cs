@@ -22,14 +22,14 @@ namespace Utilities.GraphForm {
 		public int Rank;
 		public int Total;
 
-		private static Regex regex1 = new Regex( @"\w" );
-		private static Regex regex2 = new Regex( @"[\\\s/:*\?""<>\|]" );
+		private static Regex wordRegex = new Regex( @"\w" );
+		private static Regex invalidCharRegex = new Regex( @"[\\\s/:*\?""<>\|]" );
 		/// <summary>
 		/// Group "url" keeps the category path without a trailing slash or index/by_date/by_name
 		/// page, so later code can append "/index_NNN.html" to it.
 		/// </summary>
-		private static Regex regex3 = new Regex( @"(?<url>http(s)?://www\.vector\.co\.jp/.+?)/?((index|by_date|by_name).*?\.html)?$",IgnoreCase  );
-		private static Regex regex4 = new Regex( @"http(s)?://www\.vector\.co\.jp/soft/.+?/se\d{6}\.html$", IgnoreCase );
+		private static Regex categoryUrlRegex = new Regex( @"(?<url>http(s)?://www\.vector\.co\.jp/.+?)/?((index|by_date|by_name).*?\.html)?$",IgnoreCase  );
+		private static Regex softUrlRegex = new Regex( @"http(s)?://www\.vector\.co\.jp/soft/.+?/se\d{6}\.html$", IgnoreCase );
 
 		//キーワード
 		public string Keyword { get; set; } = string.Empty;
@@ -148,7 +148,7 @@ namespace Utilities.GraphForm {
 			if ( string.IsNullOrEmpty( url ) ) {
 				return false;
 			}
-			return regex3.Match( url ).Success;
+			return categoryUrlRegex.Match( url ).Success;
 		}
 
 		public ConfigData() {
@@ -235,19 +235,19 @@ namespace Utilities.GraphForm {
 
 		//ソートおよび、リストオブジェクトのContainsを使用時に一致とみなす
 		public int CompareTo( object obj ) {
-			ConfigData value2 = obj as ConfigData;
-			if ( value2 == null ) {
+			ConfigData other = obj as ConfigData;
+			if ( other == null ) {
 				return -1;
 			}
-			int sign = String.Compare( this.Url, value2.Url );
+			int sign = String.Compare( this.Url, other.Url );
 			if ( sign != 0 ) {
 				return sign;
 			}
-			sign = String.Compare( this.Keyword, value2.Keyword );
+			sign = String.Compare( this.Keyword, other.Keyword );
 			if ( sign != 0 ) {
 				return sign;
 			}
-			sign = String.Compare( this.FileName, value2.FileName );
+			sign = String.Compare( this.FileName, other.FileName );
 			return sign;
 		}
 		/// <summary>
@@ -284,12 +284,12 @@ namespace Utilities.GraphForm {
 			if ( string.IsNullOrEmpty( value ) ) {
 				return "「キーワード」が指定されていません。";
 			}
-			if ( !regex1.Match( value ).Success ) {
+			if ( !wordRegex.Match( value ).Success ) {
 				return "「キーワード」の値が不正です。";
 			}
 			// A filename is derived from the keyword only while none is set, so a name chosen
 			// explicitly is never overwritten.
-			string file = regex2.Replace( value, "_" );
+			string file = invalidCharRegex.Replace( value, "_" );
 			if ( !string.IsNullOrEmpty( value ) && string.IsNullOrEmpty( this.FileName ) ) {
 				this.FileName = Path.ChangeExtension( file, ".csv" );
 			}
@@ -300,7 +300,7 @@ namespace Utilities.GraphForm {
 			if ( string.IsNullOrEmpty( value ) ) {
 				return "「ファイル名」が指定されていません。";
 			}
-			if ( ConfigData.regex2.Match( value ).Success ) {
+			if ( ConfigData.invalidCharRegex.Match( value ).Success ) {
 				return "「ファイル名」の値が不正です。";
 			}
 			this.FileName = Path.ChangeExtension( value, ".csv" );
@@ -311,7 +311,7 @@ namespace Utilities.GraphForm {
 			if ( string.IsNullOrEmpty( value ) ) {
 				return "「URL」が指定されていません。";
 			}
-			if ( !( match = ConfigData.regex3.Match( value ) ).Success ) {
+			if ( !( match = ConfigData.categoryUrlRegex.Match( value ) ).Success ) {
 				return "「URL」の値が不正です。";
 			}
 			this.Url = match.Groups["url"].Value;
@@ -333,8 +333,7 @@ namespace Utilities.GraphForm {
 		}
 
 		public static bool Validating( string url ) {
-			Match match = ConfigData.regex4.Match( url );
-			return match.Success;
+			return ConfigData.softUrlRegex.Match( url ).Success;
 		}
 
 		public string GetTextLine() {
@@ -505,7 +504,6 @@ namespace Utilities.GraphForm {
 
 
 		//URLから<li></li>の中からAタグを削除してタイトルだけのリストを作っちゃう
-		private static RegexOptions ignoreCase = RegexOptions.IgnoreCase;
 		public List<string> GetTitleList( WebClient client, string url ) {
 			client.Encoding = Encoding.GetEncoding( "Shift-JIS" );
 			List<string> list = new List<string>();
@@ -539,9 +537,9 @@ namespace Utilities.GraphForm {
 				string html = client.DownloadString( url );
 
 
-				Match dir1 = Regex.Match( html, "<p id=\"v_directory\">.*<a href=\"(?<url>.+?)\">.*?</a></p>", IgnoreCase );
+				Match dirMatch = Regex.Match( html, "<p id=\"v_directory\">.*<a href=\"(?<url>.+?)\">.*?</a></p>", IgnoreCase );
 				// The link may be relative, so it is resolved against the page URL.
-				Uri dir = new Uri( new Uri( url ), dir1.Groups["url"].Value );
+				Uri dir = new Uri( new Uri( url ), dirMatch.Groups["url"].Value );
 				Match key = Regex.Match( html, "<h1><strong.*?>(?<keyword>.+?)</strong></h1>", IgnoreCase );
 
 				string keyword = key.Groups["keyword"].Value;
@@ -552,7 +550,7 @@ namespace Utilities.GraphForm {
 				foreach ( char c in Path.GetInvalidFileNameChars() ) {
 					file = file.Replace( c, '_' );
 				}
-				if ( dir1.Success && key.Success ) {
+				if ( dirMatch.Success && key.Success ) {
 					return new ConfigData( dir.ToString(), keyword, file );
 				}
 
