@@ -31,14 +31,14 @@ namespace Utilities
             int B = rand.Next(255);
             Color c = Color.FromArgb(R, G, B);
 
-            //請求項１/3 明度、彩度
+            //明度、彩度
             float bri = c.GetBrightness();
             float sta = c.GetSaturation();
             // Rejected colours retry by recursion; if almost every colour is used or filtered, the
             // call depth can grow very large.
             if (bri < 0.1 || bri > 0.8 || sta > 0.8) return GetColor();
 
-            //請求項2 既存色
+            //既存色
             if (list.Contains(c)) return GetColor();
             list.Add(c);
 

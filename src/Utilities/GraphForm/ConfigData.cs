@@ -100,7 +100,7 @@ namespace Utilities.GraphForm {
 
 		public string DiffText { get; set; } = string.Empty;
 
-		//②ベスト順位になっている(複数ある可能性あり)
+		//ベスト順位になっている(複数ある可能性あり)
 		public RankingClass BestRanking {
 			get {
 				System.Collections.ArrayList list = this.RankingList;
