@@ -14,8 +14,7 @@ namespace Utilities
         #region ReadAllText
         public static String ReadAllText(String file)
         {
-            Encoding enc = Encoding.UTF8;
-            return ReadAllText(file, enc);
+            return ReadAllText(file, Encoding.UTF8);
         }
 
         public static String ReadAllText(String file, Encoding encoding)
@@ -43,8 +42,7 @@ namespace Utilities
         #region ReadAllLines
         public static String[] ReadAllLines(String file)
         {
-            Encoding enc = Encoding.UTF8;
-            return ReadAllLines(file, enc);
+            return ReadAllLines(file, Encoding.UTF8);
         }
 
         public static String[] ReadAllLines(String file, Encoding encoding)
@@ -54,7 +52,7 @@ namespace Utilities
                 using (FileStream fs = new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite)) {
                     fs.Lock(0, fs.Length);
                     using (TextReader tr = new StreamReader(fs, encoding)) {
-                        String line =  String.Empty;;
+                        String line = String.Empty;
                         while ((line = tr.ReadLine()) != null) {
                             array.Add(line);
                         }
@@ -97,8 +95,7 @@ namespace Utilities
         #region WriteAllText
         public static void WriteAllText(String file, String contents)
         {
-            Encoding enc = Encoding.UTF8;
-            WriteAllText(file, contents, enc);
+            WriteAllText(file, contents, Encoding.UTF8);
         }
 
         /// <summary>
@@ -139,8 +136,7 @@ namespace Utilities
         #region WriteAllLines
         public static void WriteAllLines(String file, String[] contents)
         {
-            Encoding enc = Encoding.UTF8;
-            WriteAllLines(file, contents, enc);
+            WriteAllLines(file, contents, Encoding.UTF8);
         }
 
         /// <summary>
@@ -181,8 +177,7 @@ namespace Utilities
         #region AppendAllText
         public static void AppendAllText(String file, String contents)
         {
-            Encoding enc = Encoding.UTF8;
-            AppendAllText(file, contents, enc);
+            AppendAllText(file, contents, Encoding.UTF8);
         }
 
         public static void AppendAllText(String file, String contents, Encoding encoding)
@@ -209,8 +204,7 @@ namespace Utilities
         #region AppendAllLines
         public static void AppendAllLines(String file, String[] contents)
         {
-            Encoding enc = Encoding.UTF8;
-            AppendAllLines(file, contents, enc);
+            AppendAllLines(file, contents, Encoding.UTF8);
         }
 
         public static void AppendAllLines(String file, String[] contents, Encoding encoding)
