@@ -77,7 +77,7 @@ namespace Utilities.GraphForm {
 		}
 
 		private void ShowError( Exception ex ) {
-			string caption = this.Text.PadRight( 40 );
+			string caption = this.Text.PadRight( Vector人気順位グラフ化アプリ.Program.MsgPad );
 			MessageBox.Show( this, ex.Message, caption, MessageBoxButtons.OK, MessageBoxIcon.Error );
 		}
 
