@@ -591,7 +591,7 @@ namespace Vector人気順位グラフ化アプリ
                 ShowError(ex);
             }
         }
-        private void toolStripMenuItemItem_Click (object sender,EventArgs e)
+        private void graphFormMenuItem_Click (object sender,EventArgs e)
         {
             try
             {
@@ -1291,7 +1291,7 @@ namespace Vector人気順位グラフ化アプリ
                     // Each open graph gets a Window menu item whose Tag holds the form;
                     // graphForm_FormClosed finds and removes it by that Tag.
                     ToolStripMenuItem menu = new ToolStripMenuItem(s.Title);
-                    menu.Click += new EventHandler(toolStripMenuItemItem_Click);
+                    menu.Click += new EventHandler(graphFormMenuItem_Click);
                     menu.Tag = s;
                     ウィンドウToolStripMenuItem.DropDownItems.Add(menu);
                 }
